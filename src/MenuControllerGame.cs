@@ -21,7 +21,6 @@ public class MenuControllerGame : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Nothing shown here assigns status, so these panels depend on code outside this class.
         if (PlayerBehaviour.status == "GameOver")
         {
             Lose.SetActive(true);

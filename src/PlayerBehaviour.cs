@@ -59,6 +59,7 @@ public class PlayerBehaviour : MonoBehaviour
         GameController.currentState = gameState.PLAY;
         Lose.SetActive(false);
         Win.SetActive(false);
+        status = "";
     }
 
     // Update is called once per frame
@@ -156,6 +157,7 @@ public class PlayerBehaviour : MonoBehaviour
         if(KillBoss == 3)
         {
             Win.SetActive(true);
+            status = "Congratulations";
         }
 
 
@@ -247,6 +249,7 @@ public class PlayerBehaviour : MonoBehaviour
     {
         yield return new WaitForSeconds(1);
         Lose.SetActive(true);
+        status = "GameOver";
     }
 
 
