@@ -171,10 +171,10 @@ public class EnemyBehaviour : MonoBehaviour
     // Metodo que mata inimigo
     void Morreu()
     {
-        if (Life <= 0)
+        if (Life <= 0 && Anim.GetBool("Die") == false)
         {
             // The object lives one more second so the death animation can play, and Update stops
-            // moving it once Die is set.
+            // moving it once Die is set. Hits in that second count it no more.
             Destroy(this.gameObject, 1);
             Anim.SetBool("Die", true);
             Ppoits = Points;

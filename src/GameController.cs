@@ -11,10 +11,9 @@ public enum gameState
 public class GameController : MonoBehaviour
 {
     public static gameState currentState;
-    // Start is called before the first frame update
-    void Start()
+    // Awake runs before every Start, so the player's Start then sets PLAY.
+    void Awake()
     {
-        // The player's Start sets PLAY, so which Start runs first decides the initial state.
         currentState = gameState.WAIT;
     }
 

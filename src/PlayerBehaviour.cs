@@ -60,6 +60,7 @@ public class PlayerBehaviour : MonoBehaviour
         Lose.SetActive(false);
         Win.SetActive(false);
         status = "";
+        KillBoss = 0;
     }
 
     // Update is called once per frame
@@ -154,7 +155,7 @@ public class PlayerBehaviour : MonoBehaviour
 
             
         // Limitar Change fase
-        if(KillBoss == 3)
+        if(KillBoss >= 3)
         {
             Win.SetActive(true);
             status = "Congratulations";

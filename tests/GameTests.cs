@@ -89,6 +89,13 @@ public class GameTests
         Assert.Equal("Fase01", Engine.scene);
         Assert.Equal("Hunter: Van Helsing", Label("txtName"));
         Assert.Equal(gameState.PLAY, GameController.currentState);
+
+        // A GameController listed after the player does not freeze the level.
+        var build = Engine.scenes["Fase01"];
+        Engine.scenes["Fase01"] = () => { build(); new GameObject("GameController").AddComponent<GameController>(); };
+        SceneManager.LoadScene("Fase01");
+        Host.Run("wait 0.04");
+        Assert.Equal(gameState.PLAY, GameController.currentState);
     }
 
     [Fact]
@@ -166,6 +173,8 @@ public class GameTests
         Assert.Equal(15, enemy.Life);
         Hit(Player.ArrowPrefab2, enemy);
         Assert.Equal((10f, 25f, 1), (PlayerBehaviour.Points, BarsBehaviour.DM, PlayerBehaviour.Kills));
+        Hit(Player.ArrowPrefab, enemy);
+        Assert.Equal((10f, 25f, 1), (PlayerBehaviour.Points, BarsBehaviour.DM, PlayerBehaviour.Kills));
         Host.Run("wait 1");
         Assert.False(enemy);
 
@@ -228,6 +237,20 @@ public class GameTests
         player.Win.SetActive(false);
         Host.Run("wait 0.02");
         Assert.True(player.Win.activeSelf);
+
+        // A new round opens unwon, and two bosses killed by one arrow take 2 boss kills to 4 and win.
+        Host.Run("click IrParaCena");
+        Host.Run("click Play");
+        Host.Run("wait 0.04");
+        Assert.False(Player.Win.activeSelf);
+        var prefab = Find<SpawnEnemy>().Boss;
+        NoSpawns();
+        PlayerBehaviour.KillBoss = 2;
+        Enemy(prefab).Life = 5;
+        Enemy(prefab).Life = 5;
+        Hit(Player.ArrowPrefab, Find<EnemyBehaviour>());
+        Assert.Equal(4, PlayerBehaviour.KillBoss);
+        Assert.True(Player.Win.activeSelf);
     }
 
     [Fact]

@@ -136,7 +136,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new();
         internal static readonly List<(GameObject obj, float due)> destroys = new();
         static readonly List<(MonoBehaviour owner, IEnumerator routine, float due)> routines = new();
-        static readonly HashSet<MonoBehaviour> started = new();
+        static readonly HashSet<(MonoBehaviour, string)> started = new();
 
         /// <summary>Runs one frame; onUpdate runs after the Update messages, as a UI click would.</summary>
         public static void Frame(Action onUpdate = null)
@@ -146,9 +146,10 @@ namespace UnityEngine
             void Each(string message)
             {
                 foreach (var b in behaviours)
-                    if (b.gameObject.Live && (message != "Start" || started.Add(b)))
+                    if (b.gameObject.Live && (message is not ("Awake" or "Start") || started.Add((b, message))))
                         Send(b, message);
             }
+            Each("Awake");
             Each("Start");
             Each("FixedUpdate");
             Physics2D.Step();
