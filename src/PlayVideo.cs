@@ -2,19 +2,19 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
+/// <summary>
+/// Plays a MovieTexture on a RawImage with its sound routed through this object's AudioSource.
+/// </summary>
 [RequireComponent(typeof(AudioSource))]
 public class PlayVideo : MonoBehaviour
 {
-    /// <summary>
-    /// Plays a MovieTexture on a RawImage with its sound routed through this object's AudioSource.
-    /// </summary>
     public MovieTexture movie;
     private AudioSource audio;
 
 
     private void Start()
     {
-        GetComponent<RawImage>().texture = movie as MovieTexture;
+        GetComponent<RawImage>().texture = movie;
         audio = GetComponent<AudioSource>();
         audio.clip = movie.audioClip;
         movie.Play();
