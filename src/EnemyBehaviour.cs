@@ -15,7 +15,7 @@ public class EnemyBehaviour : MonoBehaviour
     /// Static copies, so they hold whichever enemy updated last.
     /// </summary>
     public static float Plife;
-    public static float Ppoits;
+    public static float Ppoints;
     public static float Pblood;
     bool Controle;
     public bool Boss;
@@ -177,7 +177,7 @@ public class EnemyBehaviour : MonoBehaviour
             // moving it once Die is set. Hits in that second count it no more.
             Destroy(this.gameObject, 1);
             Anim.SetBool("Die", true);
-            Ppoits = Points;
+            Ppoints = Points;
             // A boss kill adds its blood and then resets the meter to 0, which ends the demon
             // arrow unlock.
             BarsBehaviour.DM += Blood;
