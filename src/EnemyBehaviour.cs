@@ -178,8 +178,8 @@ public class EnemyBehaviour : MonoBehaviour
             Destroy(this.gameObject, 1);
             Anim.SetBool("Die", true);
             Ppoints = Points;
-            // A boss kill adds its blood and then resets the meter to 0, which ends the demon
-            // arrow unlock.
+            // A boss kill adds its blood and then resets the meter to 0. Demon arrows, once
+            // unlocked, stay unlocked.
             BarsBehaviour.DM += Blood;
             PlayerBehaviour.Points += Points;
             PlayerBehaviour.Kills++;
